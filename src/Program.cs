@@ -21,8 +21,7 @@ namespace JsonExpo
             Console.WriteLine("实体类集合（ 数据 ）:");
             foreach (SingleObj item in userList1)//输出从Json字符串中读取的数据
             {
-                SingleObj TSI = item as SingleObj;
-                Console.WriteLine(TSI.Id.ToString() + "   " + TSI.Order.ToString());
+                Console.WriteLine(item.Id.ToString() + "   " + item.Order.ToString());
             }
             Console.WriteLine();
 
@@ -32,9 +31,8 @@ namespace JsonExpo
             List<SingleObj> userList2 = new List<SingleObj>();
             foreach (SingleObj item in sd)//输出经linq排序之后的数据
             {
-                SingleObj item1 = item as SingleObj;
-                Console.WriteLine(item1.Id.ToString() + "   " + item1.Order.ToString());
-                userList2.Add(item1);
+                Console.WriteLine(item.Id.ToString() + "   " + item.Order.ToString());
+                userList2.Add(item);
             }
             Console.WriteLine();
             // With T given explicitly, a List<SingleObj> argument binds to the List<T> overload
