@@ -26,7 +26,7 @@ namespace JsonExpo
             Console.WriteLine();
 
             // Id is a string, so the order is text order. For example, "10" would come before "2".
-            var sd = userList1.OrderBy(TSI => TSI.Id);//linq排序
+            var sd = userList1.OrderBy(item => item.Id);//linq排序
             Console.WriteLine("经过LINQ排序后的实体类集合（ 数据 ）:");
             List<SingleObj> userList2 = new List<SingleObj>();
             foreach (SingleObj item in sd)//输出经linq排序之后的数据
@@ -55,9 +55,9 @@ namespace JsonExpo
             Console.WriteLine();
 
             string ss = "[{\"ArtsOrSci\":\"理\",\"Courses\":[{\"CourseName\":\"数学\",\"CourseTime\":\"上午\"},{\"CourseName\":\"地理\",\"CourseTime\":\"下午\"}]},{\"ArtsOrSci\":\"文\",\"Courses\":[{\"CourseName\":\"历史\",\"CourseTime\":\"下午\"},{\"CourseName\":\"政治\",\"CourseTime\":\"上午\"}]}]";
-            List<FatherObj> courses_date = JsonHelper.Deserialize<FatherObj>(ss);
+            List<FatherObj> courses_data = JsonHelper.Deserialize<FatherObj>(ss);
 
-            foreach (FatherObj item in courses_date)//输出从Json字符串中读取的数据
+            foreach (FatherObj item in courses_data)//输出从Json字符串中读取的数据
             {
                 // This assumes every record has a non-empty ArtsOrSci and at least two courses.
                 // ArtsOrScis[0] is its first character.
@@ -65,7 +65,7 @@ namespace JsonExpo
                     + item.Coursess[1].CourseNames + " , " + item.Coursess[1].CourseTimes);
             }
             
-            string r = JsonHelper.Serializer<FatherObj>(courses_date);
+            string r = JsonHelper.Serializer<FatherObj>(courses_data);
             Console.WriteLine(r);
             
             List<ArrayObj> arr = new List<ArrayObj>();
